@@ -1,0 +1,32 @@
+using UnityEngine;
+using Xunit;
+
+// The scripts share static state (time, input, the arena's counts), so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts on an empty scene with nothing held, clicked, asked for or logged.
+/// </summary>
+public abstract class SceneTest
+{
+    protected SceneTest()
+    {
+        Engine.Clear();
+        Engine.log.Clear();
+        Engine.held.Clear();
+        Engine.axes.Clear();
+        Engine.levelAsked = null;
+        Engine.quitAsked = false;
+    }
+
+    protected static void Run(int frames)
+    {
+        for (int i = 0; i < frames; i++) Engine.Step();
+    }
+
+    protected static void Click(float x, float y)
+    {
+        Engine.click = new Vector2(x, y);
+        Engine.Step();
+    }
+}

@@ -139,8 +139,9 @@ public class CombatSystem : MonoBehaviour
         {
             // If max is below min, min is lowered to match, and the field keeps that value.
             if (damage_maximum < damage_minium) damage_minium = damage_maximum;
-            // Random.Range on ints excludes the top, so with 15 and 50 the roll is 14 to 50.
-            int damage_random = Random.Range(damage_minium - 1, damage_maximum + 1);
+            // Random.Range on ints excludes the top, so the roll runs from damage_minium to
+            // damage_maximum, both included.
+            int damage_random = Random.Range(damage_minium, damage_maximum + 1);
             // Example: roll 40, shield 0.5, defense 0 gives 20 after truncation.
             return (int)((1.0f - shield_value) * (1.0f - defense_value) * damage_random);
         }
@@ -185,6 +186,7 @@ public class CombatSystem : MonoBehaviour
             {
                 status.Health = 0;
                 targetName = string.Empty;
+                if (tag.Equals("Enemy")) EnemyCount.arenaEnemyDied();
                 // The ragdoll copies the pose transform; this object is then destroyed.
                 if (ragdoll != null) Object.Instantiate(ragdoll, transform.position, transform.rotation);
                 Destroy(gameObject);
@@ -287,14 +289,7 @@ public class CombatSystem : MonoBehaviour
         // draw blank.
         if (i >= 0)
         {
-            if (combat_index >= (combat_list.Length - 1))
-            {
-                i = 0;
-            }
-            else
-            {
-                i++;
-            }
+            i++;
             for (; i < combat_list.Length; ++i)
             {
                 GUI.Label(new Rect(20, 0.8f * Screen.height + heightval, 250, 20), combat_list[i]);

@@ -70,10 +70,8 @@ public class CharacterMovement : MonoBehaviour
 
     void updateAnimate()
     {
-        // The newest sample goes in the last slot and the shift then copies it one slot down, so
-        // the average always counts it twice.
-        smoothingVelArray[animWalkBlendSmooth - 1] = thisController.velocity.magnitude;
         for (int i = 0; i < animWalkBlendSmooth - 1; i++) smoothingVelArray[i] = smoothingVelArray[i + 1];
+        smoothingVelArray[animWalkBlendSmooth - 1] = thisController.velocity.magnitude;
         smoothedVelocityMag = 0;
         for (int i = 0; i < animWalkBlendSmooth; i++) smoothedVelocityMag += smoothingVelArray[i];
         smoothedVelocityMag /= animWalkBlendSmooth;

@@ -59,8 +59,7 @@ public class PlayerInput : MonoBehaviour
             if (movement != null) movement.setRun(false);
         }
 
-        // Both keys must go down in the same frame, so the toggle rarely fires.
-        if (Input.GetKeyDown(KeyCode.LeftAlt) && Input.GetKeyDown(KeyCode.Return))
+        if (Input.GetKey(KeyCode.LeftAlt) && Input.GetKeyDown(KeyCode.Return))
             Screen.fullScreen = !Screen.fullScreen;
 
         // M toggles the cursor.

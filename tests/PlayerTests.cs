@@ -1,0 +1,89 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The player, as the example builds it, at the origin facing +z.
+/// </summary>
+public class PlayerTests : SceneTest
+{
+    readonly GameObject player;
+    readonly CharacterMovement movement;
+    /// <summary>
+    /// How far a second's walk takes the player: movePlayer hands SimpleMove
+    /// moveSpeed * deltaTime * 20 a second, at 60 frames a second.
+    /// </summary>
+    readonly float walk;
+
+    public PlayerTests()
+    {
+        new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+        player = Program.Character("Player", "Player", 0, 0);
+        player.AddComponent<PlayerInput>();
+        movement = player.GetComponent<CharacterMovement>();
+        walk = movement.moveSpeed * (1.0f / 60) * 20.0f;
+        Run(1);
+    }
+
+    /// <summary>
+    /// Holds the keys and axes for the frames, then lets go for one more frame, as the movement
+    /// follows the input one frame later.
+    /// </summary>
+    static void Hold(int frames, float forward, float turn, params KeyCode[] keys)
+    {
+        Engine.axes["Vertical"] = forward;
+        Engine.axes["Mouse X"] = turn;
+        Engine.held.UnionWith(keys);
+        Run(frames);
+        Engine.axes.Clear();
+        Engine.held.Clear();
+        Run(1);
+    }
+
+    static void AssertNear(Vector3 expected, Vector3 actual)
+    {
+        Assert.True(Vector3.SqrMagnitude(expected - actual) < 0.02f * 0.02f,
+            $"expected ({expected.x}, {expected.y}, {expected.z}), was ({actual.x}, {actual.y}, {actual.z})");
+    }
+
+    [Fact]
+    public void WalksRunsAndTurnsWithTheCameraAtItsEyes()
+    {
+        Hold(60, 1, 0);
+        AssertNear(new Vector3(0, 0, walk), player.transform.position);
+        Hold(60, 1, 0, KeyCode.LeftShift);
+        float run = walk * movement.runCoeff;
+        AssertNear(new Vector3(0, 0, walk + run), player.transform.position);
+
+        // 2 * 1.5 degrees a frame for 30 frames: a quarter turn to the right.
+        Hold(30, 0, 1.5f);
+        Hold(60, 1, 0);
+        AssertNear(new Vector3(walk, 0, walk + run), player.transform.position);
+        AssertNear(player.transform.position + new Vector3(0.05f, movement.height, 0), Camera.mainCamera.transform.position);
+    }
+
+    [Fact]
+    public void AltHeldThenEnterTogglesFullScreenAndMTogglesTheCursor()
+    {
+        bool fullScreen = Screen.fullScreen, showCursor = Screen.showCursor;
+        Hold(1, 0, 0, KeyCode.Return);
+        Assert.Equal(fullScreen, Screen.fullScreen);
+
+        Engine.held.Add(KeyCode.LeftAlt);
+        Run(5);
+        Hold(1, 0, 0, KeyCode.LeftAlt, KeyCode.Return);
+        Assert.Equal(!fullScreen, Screen.fullScreen);
+
+        Hold(1, 0, 0, KeyCode.M);
+        Assert.Equal(!showCursor, Screen.showCursor);
+    }
+
+    [Fact]
+    public void TheWalkBlendAveragesTheLastTenSpeeds()
+    {
+        Hold(60, 1, 0);
+        Run(1);
+        float ratio = movement.walkAnimRatio * movement.moveSpeed;
+        float average = 9 * walk / 10;
+        Assert.Equal((ratio - average) / ratio, player.GetComponent<Animation>()["idle"].weight, 3);
+    }
+}

@@ -16,9 +16,9 @@ public class LoadWin : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        // Nothing happens here yet even when the condition holds.
         if (EnemyCount.Boss_2_Defeated && other.tag.Equals("Player"))
         {
+            Application.LoadLevel("Win");
         }
     }
 }

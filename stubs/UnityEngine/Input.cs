@@ -100,8 +100,18 @@ namespace UnityEngine
     {
         public static void LoadLevel(int index)
         {
-            Engine.levelAsked = index;
-            Engine.log.Add("level " + index + " asked for");
+            Ask(index);
+        }
+
+        public static void LoadLevel(string name)
+        {
+            Ask(name);
+        }
+
+        static void Ask(object level)
+        {
+            Engine.levelAsked = level;
+            Engine.log.Add("level " + level + " asked for");
         }
 
         public static void Quit()

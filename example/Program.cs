@@ -90,19 +90,11 @@ public static class Program
         bar.progressBarEmpty = new Texture2D { name = "health bar empty" };
         bar.progressBarFull = new Texture2D { name = "health bar full" };
 
-        var wolf = Character("Wolf", "Enemy", 0, 40);
-        wolf.AddComponent<WolfAI>();
-        wolf.GetComponent<CharacterMovement>().moveSpeed = 5.0f;
-        wolf.GetComponent<CombatSystem>().ragdoll = Ragdoll("Wolf ragdoll");
-        var cowRagdoll = Ragdoll("Cow ragdoll");
+        Wolf(0, 40);
         for (int i = 0; i < 10; i++)
         {
             float angle = i * 36 * (float)Math.PI / 180;
-            var cow = Character("Cow" + i, "Enemy", 3 * (float)Math.Sin(angle), 3 * (float)Math.Cos(angle));
-            cow.AddComponent<CowAI>();
-            cow.GetComponent<StatusManager>().maxHealthLevel = 60;
-            cow.GetComponent<CharacterMovement>().moveSpeed = 1.0f;
-            cow.GetComponent<CombatSystem>().ragdoll = cowRagdoll;
+            Cow("Cow" + i, 3 * (float)Math.Sin(angle), 3 * (float)Math.Cos(angle));
         }
 
         var crate = new GameObject("Crate") { tag = "Destructible" };
@@ -136,6 +128,28 @@ public static class Program
         return body;
     }
 
+    public static GameObject Wolf(float x, float z)
+    {
+        var wolf = Character("Wolf", "Enemy", x, z);
+        wolf.AddComponent<WolfAI>();
+        wolf.GetComponent<CharacterMovement>().moveSpeed = 5.0f;
+        wolf.GetComponent<CombatSystem>().ragdoll = Ragdoll("Wolf ragdoll");
+        return wolf;
+    }
+
+    /// <summary>
+    /// A slow cow that a few blows kill.
+    /// </summary>
+    public static GameObject Cow(string name, float x, float z)
+    {
+        var cow = Character(name, "Enemy", x, z);
+        cow.AddComponent<CowAI>();
+        cow.GetComponent<StatusManager>().maxHealthLevel = 60;
+        cow.GetComponent<CharacterMovement>().moveSpeed = 1.0f;
+        cow.GetComponent<CombatSystem>().ragdoll = Ragdoll("Cow ragdoll");
+        return cow;
+    }
+
     public static GameObject Ragdoll(string name)
     {
         var body = new GameObject(name);
@@ -145,7 +159,7 @@ public static class Program
         return body;
     }
 
-    static void Gate<T>(string name, float x) where T : MonoBehaviour, new()
+    public static void Gate<T>(string name, float x) where T : MonoBehaviour, new()
     {
         var gate = new GameObject(name);
         gate.transform.position = new Vector3(x, 0, 0);

@@ -74,7 +74,7 @@ public static class Program
     /// <summary>
     /// Level 1: the arena. The player stands at the centre facing +z, ten cows stand around it,
     /// the crate behind it, the gates to level 2 and to the win screen to its right and left, and
-    /// the wolf far ahead.
+    /// the wolf far ahead on the right.
     /// </summary>
     public static void World()
     {
@@ -90,7 +90,7 @@ public static class Program
         bar.progressBarEmpty = new Texture2D { name = "health bar empty" };
         bar.progressBarFull = new Texture2D { name = "health bar full" };
 
-        Wolf(0, 40);
+        Wolf(10, 35);
         for (int i = 0; i < 10; i++)
         {
             float angle = i * 36 * (float)Math.PI / 180;
@@ -138,7 +138,7 @@ public static class Program
     }
 
     /// <summary>
-    /// A slow cow that a few blows kill.
+    /// A slow, big cow that a few blows kill.
     /// </summary>
     public static GameObject Cow(string name, float x, float z)
     {
@@ -146,6 +146,7 @@ public static class Program
         cow.AddComponent<CowAI>();
         cow.GetComponent<StatusManager>().maxHealthLevel = 60;
         cow.GetComponent<CharacterMovement>().moveSpeed = 1.0f;
+        cow.GetComponent<CharacterController>().radius = 1.0f;
         cow.GetComponent<CombatSystem>().ragdoll = Ragdoll("Cow ragdoll");
         return cow;
     }

@@ -2,7 +2,6 @@
 // Every collider is a sphere around its object's position.
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {

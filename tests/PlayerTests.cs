@@ -39,26 +39,20 @@ public class PlayerTests : SceneTest
         Run(1);
     }
 
-    static void AssertNear(Vector3 expected, Vector3 actual)
-    {
-        Assert.True(Vector3.SqrMagnitude(expected - actual) < 0.02f * 0.02f,
-            $"expected ({expected.x}, {expected.y}, {expected.z}), was ({actual.x}, {actual.y}, {actual.z})");
-    }
-
     [Fact]
     public void WalksRunsAndTurnsWithTheCameraAtItsEyes()
     {
         Hold(60, 1, 0);
-        AssertNear(new Vector3(0, 0, walk), player.transform.position);
+        AssertNear(0.02f, new Vector3(0, 0, walk), player.transform.position);
         Hold(60, 1, 0, KeyCode.LeftShift);
         float run = walk * movement.runCoeff;
-        AssertNear(new Vector3(0, 0, walk + run), player.transform.position);
+        AssertNear(0.02f, new Vector3(0, 0, walk + run), player.transform.position);
 
         // 2 * 1.5 degrees a frame for 30 frames: a quarter turn to the right.
         Hold(30, 0, 1.5f);
         Hold(60, 1, 0);
-        AssertNear(new Vector3(walk, 0, walk + run), player.transform.position);
-        AssertNear(player.transform.position + new Vector3(0.05f, movement.height, 0), Camera.mainCamera.transform.position);
+        AssertNear(0.02f, new Vector3(walk, 0, walk + run), player.transform.position);
+        AssertNear(0.02f, player.transform.position + new Vector3(0.05f, movement.height, 0), Camera.mainCamera.transform.position);
     }
 
     [Fact]

@@ -24,6 +24,12 @@ public abstract class SceneTest
         for (int i = 0; i < frames; i++) Engine.Step();
     }
 
+    protected static void AssertNear(float tolerance, Vector3 expected, Vector3 actual)
+    {
+        Assert.True(Vector3.SqrMagnitude(expected - actual) < tolerance * tolerance,
+            $"expected ({expected.x}, {expected.y}, {expected.z}), was ({actual.x}, {actual.y}, {actual.z})");
+    }
+
     protected static void Click(float x, float y)
     {
         Engine.click = new Vector2(x, y);

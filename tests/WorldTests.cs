@@ -169,13 +169,8 @@ public class WorldTests : SceneTest
         Assert.Equal(arm.transform.position, shield.position);
         // Turned by (0, 90, 90) the sword points along the bone's right; by (0, 0, 90) the
         // shield keeps the bone's forward and its up lies along the bone's left.
-        AssertNear(hand.transform.rotation * new Vector3(1, 0, 0), sword.forward);
-        AssertNear(arm.transform.forward, shield.forward);
-        AssertNear(arm.transform.rotation * Vector3.left, shield.rotation * Vector3.up);
-    }
-
-    static void AssertNear(Vector3 expected, Vector3 actual)
-    {
-        Assert.True(Vector3.SqrMagnitude(expected - actual) < 1e-6f);
+        AssertNear(0.001f, hand.transform.rotation * new Vector3(1, 0, 0), sword.forward);
+        AssertNear(0.001f, arm.transform.forward, shield.forward);
+        AssertNear(0.001f, arm.transform.rotation * Vector3.left, shield.rotation * Vector3.up);
     }
 }

@@ -149,16 +149,19 @@ namespace UnityEngine
                     Vector3.SqrMagnitude(other.transform.position - trigger.transform.position) <
                     (trigger.radius + other.radius) * (trigger.radius + other.radius)
                 select (trigger, other));
-            foreach (var (trigger, other) in now.Except(touching)) Tell(trigger, "OnTriggerEnter", other);
-            foreach (var (trigger, other) in touching.Except(now)) Tell(trigger, "OnTriggerExit", other);
+            foreach (var (trigger, other) in now.Except(touching)) Tell(trigger.owner, "OnTriggerEnter", other);
+            foreach (var (trigger, other) in touching.Except(now)) Tell(trigger.owner, "OnTriggerExit", other);
             touching = now;
         }
 
-        static void Tell(Collider trigger, string methodName, Collider other)
+        /// <summary>
+        /// Calls the named method on every script of the object.
+        /// </summary>
+        internal static void Tell(GameObject target, string methodName, params object[] args)
         {
-            foreach (var script in trigger.owner.components.OfType<MonoBehaviour>().ToList())
+            foreach (var script in target.components.OfType<MonoBehaviour>().ToList())
             {
-                Send(script, methodName, other);
+                Send(script, methodName, args);
             }
         }
     }

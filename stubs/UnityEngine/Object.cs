@@ -150,10 +150,7 @@ namespace UnityEngine
         /// </summary>
         public void BroadcastMessage(string methodName, SendMessageOptions options)
         {
-            foreach (var script in owner.components.OfType<MonoBehaviour>().ToList())
-            {
-                Engine.Send(script, methodName);
-            }
+            Engine.Tell(owner, methodName);
         }
     }
 

@@ -139,15 +139,14 @@ public class CharacterMovement : MonoBehaviour
         movDirection.y = 0;
         movDirection.Normalize();
         // Normalizing first makes diagonal input no faster than straight input.
-        movDirection *= moveSpeed * Time.deltaTime;
+        movDirection *= moveSpeed;
         if (isRunning)
         {
             movDirection = movDirection * runCoeff;
         }
         movDirection = transform.rotation * movDirection;
-        // With defaults, walking gives 20 * 20 * deltaTime; at 60 fps that is about 6.7 units/s,
-        // and 16 when running.
-        movDirection = movDirection * 20.0f;
+        // With defaults, walking gives 20 * 20 / 60, about 6.7 units/s, and 16 when running.
+        movDirection = movDirection * (20.0f / 60.0f);
 
         movDirection.y = 0.0f;
         // Flattening the target keeps the body upright while only the camera pitches.
@@ -156,7 +155,8 @@ public class CharacterMovement : MonoBehaviour
 
         // SimpleMove takes a speed per second and applies gravity itself, ignoring any y.
         thisController.SimpleMove(movDirection);
-        moveDist += movDirection.magnitude;
+        // The bob advances 60 for each unit walked, whatever the frame rate.
+        moveDist += movDirection.magnitude * Time.deltaTime * 60.0f;
 
         // The eye point is recomputed after the move so the camera follows this frame's position.
         viewPos.x = gameObject.transform.position.x;

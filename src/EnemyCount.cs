@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Counts are static so they last across level loads until the process restarts.
+/// Counts are static so they last across level loads until the main menu starts a new game.
 /// </summary>
 public class EnemyCount : MonoBehaviour
 {
@@ -42,6 +42,13 @@ public class EnemyCount : MonoBehaviour
     public static int getArenaEnemyDiedCount()
     {
         return initial_enemy_count - arena_enemy_count;
+    }
+
+    public static void resetCounts()
+    {
+        arena_enemy_count = initial_enemy_count;
+        boss_1_defeated = false;
+        boss_2_defeated = false;
     }
 
     public static void arenaEnemyDied()

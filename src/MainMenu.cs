@@ -19,7 +19,7 @@ public class MainMenu : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-
+        EnemyCount.resetCounts();
     }
 
     // Update is called once per frame

@@ -97,6 +97,7 @@ public class WolfAI : MonoBehaviour {
 							}
 					}else{							
 							if (Vector3.SqrMagnitude (transform.position - playerObj.transform.position) > attackDistance) {								
+								moveVector.z = 1.0f;
 								aimVector.x = Mathf.Clamp(Vector3.Cross(transform.position - playerObj.transform.position, transform.forward).y, -1.0f, 1.0f);
 							} else if (Mathf.Abs (Vector3.Cross (playerObj.transform.position - transform.position, transform.forward).y) < 0.1) {							
 										combat.attack ();

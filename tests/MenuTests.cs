@@ -48,10 +48,18 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void GameOverOkGoesBackToTheMenu()
+    public void GameOverOkGoesBackToTheMenuWhichStartsANewGame()
     {
         new GameObject("Game Over").AddComponent<GameOver>();
+        EnemyCount.arenaEnemyDied();
+        EnemyCount.Boss_1_Defeated = true;
         Click(512, 334);
         Assert.Equal(0, Engine.levelAsked);
+
+        Engine.Clear();
+        Program.Menu();
+        Run(1);
+        Assert.Equal(0, EnemyCount.getArenaEnemyDiedCount());
+        Assert.False(EnemyCount.Boss_1_Defeated);
     }
 }

@@ -10,7 +10,7 @@ public class PlayerTests : SceneTest
     readonly CharacterMovement movement;
     /// <summary>
     /// How far a second's walk takes the player: movePlayer hands SimpleMove
-    /// moveSpeed * deltaTime * 20 a second, at 60 frames a second.
+    /// moveSpeed * 20 / 60 a second, at any frame rate.
     /// </summary>
     readonly float walk;
 
@@ -53,6 +53,11 @@ public class PlayerTests : SceneTest
         Hold(60, 1, 0);
         AssertNear(0.02f, new Vector3(walk, 0, walk + run), player.transform.position);
         AssertNear(0.02f, player.transform.position + new Vector3(0.05f, movement.height, 0), Camera.mainCamera.transform.position);
+
+        // At 30 frames a second, a second's walk goes as far.
+        Engine.step = 1.0f / 30;
+        Hold(30, 1, 0);
+        AssertNear(0.02f, new Vector3(2 * walk, 0, walk + run), player.transform.position);
     }
 
     [Fact]

@@ -5,13 +5,15 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts on an empty scene with nothing held, clicked, asked for or logged.
+/// Each test starts on an empty scene at 60 frames a second with nothing held, clicked, asked for
+/// or logged.
 /// </summary>
 public abstract class SceneTest
 {
     protected SceneTest()
     {
         Engine.Clear();
+        Engine.step = 1.0f / 60;
         Engine.log.Clear();
         Engine.held.Clear();
         Engine.axes.Clear();

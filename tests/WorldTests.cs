@@ -149,6 +149,20 @@ public class WorldTests : SceneTest
         for (int frame = 0; frame < 1800 && status.Health == 100; frame++) Run(1);
         Assert.True(status.Health < 100);
         Assert.True(Distance(wolf, player) < 5);
+
+        // A wolf that starts its attack in the waiting band, about 8 units off, where its wander
+        // may have left it standing, still closes to its attack distance of about 2.65. The wander
+        // is random, so six tries.
+        for (int trial = 0; trial < 6; trial++)
+        {
+            Engine.Clear();
+            new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+            player = Program.Character("Player", "Player", 0, 0);
+            wolf = Program.Wolf(4, 7);
+            wolf.GetComponent<WolfAI>().attackDelayTime = 0;
+            for (int frame = 0; frame < 600 && Distance(wolf, player) > 2.7f; frame++) Run(1);
+            Assert.True(Distance(wolf, player) <= 2.7f);
+        }
     }
 
     [Fact]

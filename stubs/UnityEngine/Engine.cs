@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: the host's side of it. It holds the scene and runs the frame loop
-// at a fixed 1/60 s; the host sets the input, runs frames and reads what was drawn and logged.
+// at 1/60 s a frame, or the step the host sets; the host sets the input, runs frames and reads what
+// was drawn and logged.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,7 +11,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        internal const float step = 1.0f / 60;
+        public static float step = 1.0f / 60;
 
         public static readonly List<GameObject> objects = new List<GameObject>();
         /// <summary>

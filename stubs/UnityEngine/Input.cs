@@ -32,7 +32,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get; internal set; }
-        public static float deltaTime { get; internal set; } = Engine.step;
+        public static float deltaTime { get { return Engine.step; } }
     }
 
     public static class Input

@@ -78,16 +78,16 @@ public class CombatSystem : MonoBehaviour
                 if (hit.collider.gameObject.tag.Equals("Enemy")||hit.collider.gameObject.tag.Equals("Player"))
                 {
                     targetName = hit.collider.gameObject.name;
-                    var combat = hit.collider.gameObject.GetComponent<CombatSystem>();
-                    var status = hit.collider.gameObject.GetComponent<StatusManager>();
+                    var targetCombat = hit.collider.gameObject.GetComponent<CombatSystem>();
+                    var targetStatus = hit.collider.gameObject.GetComponent<StatusManager>();
 
-                    if (combat != null && status != null)
+                    if (targetCombat != null && targetStatus != null)
                     {
                         // Target defense and shielding both scale the roll down; shielding 1 means
                         // no damage.
-                        damage_calculated = calculate_damage(combat.Defense, calculate_shielding(combat));
-                        combat.applyDamage(damage_calculated);		//applies damage to that target
-                        targetHealth = status.Health.ToString();
+                        damage_calculated = calculate_damage(targetCombat.Defense, calculate_shielding(targetCombat));
+                        targetCombat.applyDamage(damage_calculated);		//applies damage to that target
+                        targetHealth = targetStatus.Health.ToString();
                         addCombat(this.gameObject.name, targetName, damage_calculated);
                         lastUpdate = Time.time;
                     }

@@ -118,13 +118,12 @@ public class CharacterMovement : MonoBehaviour
         viewPos.x = gameObject.transform.position.x;
         viewPos.y = gameObject.transform.position.y + height + (Mathf.Sin(moveDist * bobSpeed) * bobHeight);
         viewPos.z = gameObject.transform.position.z;
-        Vector3 saveViewPos = viewPos;
         Quaternion camUpAndDown = Quaternion.AngleAxis(camAng.y, Vector3.up) * Quaternion.AngleAxis(camAng.x, Vector3.left);
 
         Vector3 dir = Vector3.forward;
         dir = camUpAndDown * dir;
         dir.Normalize();
-        var aimingAt = saveViewPos + dir;
+        var aimingAt = viewPos + dir;
 
         if (tag.Equals("Player"))
             mainCam.transform.LookAt(aimingAt);

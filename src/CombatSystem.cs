@@ -68,7 +68,7 @@ public class CombatSystem : MonoBehaviour
     {
         // Damage lands halfway through the cooldown so the ray is cast mid-swing.
         yield return new WaitForSeconds(attackDelayInSeconds / 2.0f);
-        RaycastHit hit = new RaycastHit();
+        RaycastHit hit;
 
         if (Physics.Raycast(transformReference.position + attackPos, transformReference.forward, out hit, attackRange))
         {
@@ -283,8 +283,7 @@ public class CombatSystem : MonoBehaviour
         GUI.contentColor = Color.blue;
         float heightval = 20;
 
-        int i;
-        i = combat_index;
+        int i = combat_index;
         // Draws oldest to newest: slots after the current index, then 0 to the index; unused slots
         // draw blank.
         if (i >= 0)

@@ -27,7 +27,7 @@ public class HealthBar : MonoBehaviour
             if (status.Health <= status.MaxHealth)
             {
                 // Health ratio; negative health would give a negative bar width.
-                barDisplay = (1.0f * status.Health) / status.MaxHealth;
+                barDisplay = status.Health / status.MaxHealth;
             }
             else
             {

@@ -13,11 +13,11 @@ public class KillForce : MonoBehaviour
         GameObject target = GameObject.FindGameObjectWithTag("Player");
         if (rigidbody != null && target != null)
         {
-            Vector3 fn = transform.position - target.transform.position;
-            fn.Normalize();
+            Vector3 force = transform.position - target.transform.position;
+            force.Normalize();
             // Example: hitForce 10 gives a force of 5000 along the unit direction.
-            fn *= 500.0f * hitForce;
-            rigidbody.AddForce(fn);
+            force *= 500.0f * hitForce;
+            rigidbody.AddForce(force);
         }
 
     }
